@@ -290,6 +290,6 @@ namespace UnityEngine {
 			}
 		}
 
-		static void Print() { Console.WriteLine(string.Join("\n", lines) + "\n"); }
+		static void Print() { Console.WriteLine(string.Concat(lines.Select(l => l + "\n"))); }
 	}
 }
