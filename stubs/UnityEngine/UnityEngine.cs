@@ -122,7 +122,7 @@ namespace UnityEngine {
 			Vector3 p = transform.position + motion;
 			if (p.y < 0) { p.y = 0; }
 			transform.position = p;
-			foreach (Collider c in Engine.Colliders().Where(c => c.isTrigger)) {
+			foreach (Collider c in Engine.Components<Collider>().Where(c => c.isTrigger)) {
 				if (c.Distance(p) > 0) { inside.Remove(c); }
 				else if (inside.Add(c)) { Engine.Send(c.gameObject, "OnTriggerEnter"); }
 			}
@@ -131,7 +131,7 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static Collider[] OverlapSphere(Vector3 center, float radius) {
-			return Engine.Colliders().Where(c => c.Distance(center) <= radius).ToArray();
+			return Engine.Components<Collider>().Where(c => c.Distance(center) <= radius).ToArray();
 		}
 	}
 
@@ -226,7 +226,7 @@ namespace UnityEngine {
 			foreach (Transform child in o.transform.children) { Add(child.gameObject); }
 		}
 
-		internal static IEnumerable<Collider> Colliders() { return objects.SelectMany(o => o.components.OfType<Collider>()).ToList(); }
+		internal static List<T> Components<T>() { return objects.SelectMany(o => o.components.OfType<T>()).ToList(); }
 
 		internal static void Send(GameObject o, string message) {
 			foreach (MonoBehaviour m in o.components.OfType<MonoBehaviour>().ToList()) { Send(m, message); }
@@ -244,7 +244,7 @@ namespace UnityEngine {
 				next = null;
 			}
 			lines.Clear();
-			List<MonoBehaviour> scripts = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			List<MonoBehaviour> scripts = Components<MonoBehaviour>();
 			foreach (MonoBehaviour m in scripts.Where(m => !m.started)) {
 				m.started = true;
 				Send(m, "Start");
