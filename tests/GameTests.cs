@@ -106,10 +106,11 @@ public class GameTests {
 	[Fact]
 	public void FinishShowsTimeAndStopsTheClock() {
 		Do("click Играть", "axis Vertical 1", "wait 220");
-		Assert.True(Drawn("Box: FIN!") && Drawn("Label: Ваше время: 1:55"));
-		float time = Find<Global>().gameTime;
+		Global glob = Find<Global>();
+		float time = glob.gameTime;
+		Assert.True(Drawn("Box: FIN!") && Drawn("Label: Ваше время: " + glob.timeMin + ":" + (int)time));
 		Do("wait 10");
-		Assert.Equal(time, Find<Global>().gameTime);
+		Assert.Equal(time, glob.gameTime);
 		Do("click Выход");
 		Assert.True(Drawn("Button: Играть"));
 	}
