@@ -115,8 +115,7 @@ GUI.Label(new Rect(20,Screen.height-40,100,40),"Версия: " + version);
 		GUI.Box (new Rect(0,0,400,400), string.Empty);
 			GUI.Label(new Rect(25,20,100,140), "Громкость:");
 			AudioListener.volume = _FloatVolume = GUI.HorizontalSlider(new Rect(100, 26, 200, 20), _FloatVolume, 0.0f, 1f);
-			float temp = _FloatVolume * 100;
-			IntVolume = (int)temp;
+			IntVolume = (int)(_FloatVolume * 100);
 			GUI.Label(new Rect(330,20,50,40), IntVolume.ToString() + "%");
 			if (GUI.Button(new Rect(100,350,200,40), "Назад"))
 		{
