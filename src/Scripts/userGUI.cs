@@ -28,8 +28,7 @@ public class userGUI : MonoBehaviour {
 	}
 	
 	void OnGUI () {
-		Rect time = new Rect(50,50,100,40);
-		GUI.Box(time,"Time: " + glob.timeMin + ":" + (int)glob.gameTime,timer);
+		GUI.Box(new Rect(50,50,100,40),"Time: " + glob.timeMin + ":" + (int)glob.gameTime,timer);
 		GUI.Label(new Rect(50,90,100,20),"Points: " + glob.Points,timer);
 		if (debug) {
 		GUI.BeginGroup(new Rect(20, 120, 300, 500));
