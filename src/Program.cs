@@ -1,4 +1,4 @@
-// The start: builds the scenes that Unity's editor would hold and runs the stand-in's frame loop on standard input.
+// Builds the scenes that Unity's editor would hold and runs the stand-in's frame loop on standard input.
 using UnityEngine;
 
 public static class Program {
